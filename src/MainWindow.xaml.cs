@@ -726,6 +726,7 @@ namespace RootSolver
       CubSol2Xi.Visibility = Visibility.Hidden;
       Cub2i.Visibility = Visibility.Hidden;
 
+      CubSol3X.Visibility = Visibility.Visible;
       CubSol3X.Text = "";
       CubSol3Xi.Text = "";
       Cub3iAdd.Visibility = Visibility.Hidden;
@@ -750,7 +751,7 @@ namespace RootSolver
         {
           MessageBox.Show("All values for Cubic Equation needed",
                          "Missing Value ERROR", MessageBoxButton.OK);
-          Kqr2.Focus();
+          Cub2.Focus();
           return;
         }
       }
@@ -771,13 +772,13 @@ namespace RootSolver
         Rt2[1] = Rt3[2];
         Rt2[0] = Rt3[1];
         SolQuadrad();
+        ClrCubic();
         CubSol1X.Text = "0.00";
 
         // QuadRts[2] is 0.0 for real roots. Otherwise QuadRts[0] is the real part and QuadRts[1]
         // the imaginary part.
         if (QuadRts[2] == 0.0)
         {
-          ClrCubic();
           CubSol2X.Text = CEMod.ShowVal(QuadRts[0], 6);
           CubSol3X.Visibility = Visibility.Hidden;
 
@@ -817,7 +818,6 @@ namespace RootSolver
         }
         else
         {
-          ClrCubic();
           CubSol2X.Text = CEMod.ShowVal(QuadRts[0], 6);
           Cub2iAdd.Visibility = Visibility.Visible;
           CubSol2Xi.Visibility = Visibility.Visible;
