@@ -772,6 +772,21 @@ namespace RootSolver
         Rt2[1] = Rt3[2];
         Rt2[0] = Rt3[1];
         SolQuadrad();
+        Rt2[2] = QuadSave[2];
+        Rt2[1] = QuadSave[1];
+        Rt2[0] = QuadSave[0];
+
+        // CubRts takes the zero root, then QuadRts as it stands, which is CubRts' own layout from
+        // [1] on. SolQuartic needs only CubRts, so the panel is left alone while qrtSol is set.
+        CubRts[0] = 0.0;
+        CubRts[1] = QuadRts[0];
+        CubRts[2] = QuadRts[1];
+        CubRts[3] = QuadRts[2];
+        if (qrtSol)
+        {
+          cubSol = false;
+          return;
+        }
         ClrCubic();
         CubSol1X.Text = "0.00";
 
@@ -841,9 +856,6 @@ namespace RootSolver
           Run_Weight.FontWeight = FontWeights.Bold;
           CubSolTxt.Inlines.Add(Run_Weight);
         }
-        Rt2[2] = QuadSave[2];
-        Rt2[1] = QuadSave[1];
-        Rt2[0] = QuadSave[0];
         cubSol = false;
 
         return;   //   SolCubic
@@ -1124,7 +1136,6 @@ namespace RootSolver
       QrtSol4i.Visibility = Visibility.Hidden;
 
       QrtSolTxt.Text = "";
-      qrtSol = false;
     }
 
     private void SolQuartic()
@@ -1140,9 +1151,11 @@ namespace RootSolver
       int numSoln;
       String CmpRslt1, CmpRslt2;
 
-      // SolQuadrad and the general branches of SolCubic return right after filling QuadRts and
-      // CubRts while qrtSol is set, so their own panels keep their results.
+      // SolQuadrad and SolCubic return right after filling QuadRts and CubRts while qrtSol is set,
+      // so their own panels keep their results.
       qrtSol = true;
+      // Each solve starts from empty slots, so a root found before cannot stand in for a missing one.
+      for (int ii = 0; ii <= 7; ii++) QrtRts[ii] = Double.NaN;
       QrtSolTxt.Text = "";
       ChemEMod CEMod = new ChemEMod();
 
