@@ -35,8 +35,8 @@ namespace RootSolver
     double[] Rt5 = { Double.NaN, Double.NaN, Double.NaN, Double.NaN };
     double[] Rt6 = { Double.NaN, Double.NaN, Double.NaN, Double.NaN };
     /// <summary>
-    /// Rt7 is both the complex-power row (base real part, imaginary part, exponent) and the input
-    /// of CpxExp.
+    /// Rt7 is the complex-power row (base real part, imaginary part, exponent), which CpxExp reads.
+    /// The polynomial evaluations borrow it for their point and put the row back.
     /// </summary>
     double[] Rt7 = { Double.NaN, Double.NaN, Double.NaN };
     /// <summary>
@@ -684,10 +684,11 @@ namespace RootSolver
     }
     /// <summary>
     /// Evaluates a·X² + b·X + c at realX + imagX·i and leaves the result in Cpx. CpxExp reads its
-    /// base and exponent from Rt7, so they are set first.
+    /// base and exponent from Rt7, so they are set first, and the power row is put back after.
     /// </summary>
     private void funcQuadratic(double realX, double imagX)
     {
+      double[] PcmSave = { Rt7[0], Rt7[1], Rt7[2] };
       double Real = 0.0, Imag = 0.0;
 
       //****   Power 2  
@@ -706,6 +707,9 @@ namespace RootSolver
 
       Cpx[0] = Real;
       Cpx[1] = Imag;
+      Rt7[2] = PcmSave[2];
+      Rt7[1] = PcmSave[1];
+      Rt7[0] = PcmSave[0];
     }
 
     //****************    C U B I C
@@ -1075,6 +1079,7 @@ namespace RootSolver
     /// </summary>
     private void funcCubic(double realX, double imagX)
     {
+      double[] PcmSave = { Rt7[0], Rt7[1], Rt7[2] };
       double Real = 0.0, Imag = 0.0;
 
       //****   Power 3
@@ -1098,6 +1103,9 @@ namespace RootSolver
 
       Cpx[0] = Real;
       Cpx[1] = Imag;
+      Rt7[2] = PcmSave[2];
+      Rt7[1] = PcmSave[1];
+      Rt7[0] = PcmSave[0];
     }
 
     //****************    Q U A R T I C
@@ -1340,6 +1348,7 @@ namespace RootSolver
     /// </summary>
     private void funcQuartic(double realX, double imagX)
     {
+      double[] PcmSave = { Rt7[0], Rt7[1], Rt7[2] };
       double Real = 0.0, Imag = 0.0;
 
       //****   Power 4
@@ -1368,6 +1377,9 @@ namespace RootSolver
 
       Cpx[0] = Real;
       Cpx[1] = Imag;
+      Rt7[2] = PcmSave[2];
+      Rt7[1] = PcmSave[1];
+      Rt7[0] = PcmSave[0];
     }
 
     private int QrtRoots(double basis, int QrtOrd)
