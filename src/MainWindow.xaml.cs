@@ -819,7 +819,6 @@ namespace RootSolver
           }
           else
           {
-            CubSol3X.Visibility = Visibility.Visible;
             CubSol3X.Text = CEMod.ShowVal(QuadRts[1], 6);
 
             CubSolTxt.Inlines.Add("There are THREE Solutions");
