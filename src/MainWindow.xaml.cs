@@ -993,11 +993,12 @@ namespace RootSolver
         CosSoln = 0.0;
 
         // With D ≤ 0, Q = 0 forces Rterm = 0, which is a triple root at −a2/3. Leaving Tfunc and
-        // CosSoln at zero skips the 0/0.
+        // CosSoln at zero skips the 0/0. A double root gives CosSoln = ±1, which rounding can push
+        // just past Math.Acos's range, so it is held to [−1, 1].
         if (Qterm != 0.0)
         {
           Tfunc = Math.Sqrt(-1.0 * Qterm);
-          CosSoln = Rterm / Math.Pow(Tfunc, 3.0);
+          CosSoln = Math.Clamp(Rterm / Math.Pow(Tfunc, 3.0), -1.0, 1.0);
         }
 
         RclnDit = 1;
@@ -1256,8 +1257,8 @@ namespace RootSolver
           if (CubRts[ii] >= Rt4[2] - Rt4[3] * Rt4[3] / 4.0 &&
                CubRts[ii] * CubRts[ii] >= 4.0 * Rt4[0])
           {
-            // The test above keeps a²/4 + y − b ≥ 0 and y²/4 ≥ d, so both square roots in QrtRoots
-            // are of non-negative numbers. 2·numSoln − 1 is the slot before the next free pair:
+            // The test above keeps a²/4 + y − b ≥ 0 and y²/4 ≥ d, up to rounding, which QrtRoots
+            // absorbs. 2·numSoln − 1 is the slot before the next free pair:
             // with two roots stored it passes 3, and the next root lands in QrtRts[4] and [5].
             numSoln += QrtRoots(CubRts[ii], 2 * numSoln - 1);
             if (numSoln == 4) break;
@@ -1389,11 +1390,12 @@ namespace RootSolver
 
       // Each resolvent root y splits the quartic into two quadratics X² + sX + t, with s = a/2 ±
       // √(a²/4 + y − b) and t = y/2 ± √(y²/4 − d). All four sign pairings are tried, and only
-      // roots that satisfy the quartic are kept.
-      Smut[0] = Rt4[3] / 2.0 + Math.Sqrt(Rt4[3] * Rt4[3] / 4.0 + basis -
-                                           Rt4[2]);
-      Smut[1] = Rt4[3] / 2.0 - Math.Sqrt(Rt4[3] * Rt4[3] / 4.0 + basis -
-                                           Rt4[2]);
+      // roots that satisfy the quartic are kept. An a²/4 + y − b that rounds just below 0 is taken
+      // as 0.
+      Smut[0] = Rt4[3] / 2.0 + Math.Sqrt(Math.Max(0.0, Rt4[3] * Rt4[3] / 4.0 + basis -
+                                           Rt4[2]));
+      Smut[1] = Rt4[3] / 2.0 - Math.Sqrt(Math.Max(0.0, Rt4[3] * Rt4[3] / 4.0 + basis -
+                                           Rt4[2]));
       Tmut[0] = basis / 2.0 + Math.Sqrt(Math.Abs(basis * basis / 4.0 - Rt4[0]));
       Tmut[1] = basis / 2.0 - Math.Sqrt(Math.Abs(basis * basis / 4.0 - Rt4[0]));
 
@@ -1405,6 +1407,8 @@ namespace RootSolver
         Rt2[1] = Smut[SmutSgn];								//  Linear Coefficient
         for (int TmutSgn = 0; TmutSgn <= 1; TmutSgn++)
         {
+          // Equal t, within tolerance, give the same factor quadratic, so it is solved once.
+          if (TmutSgn == 1 && Math.Abs((Tmut[1] - Tmut[0]) / Tmut[0]) < tolerance) break;
           Rt2[0] = Tmut[TmutSgn];					//  Constant
           SolQuadrad();						        //  Get Quadratic Roots 
 
@@ -1436,10 +1440,12 @@ namespace RootSolver
           }
           else							                //  Imaginary Pair
           {
+            double RtSize = Math.Sqrt(QuadRts[0] * QuadRts[0] + QuadRts[1] * QuadRts[1]);
             funcQuartic(QuadRts[0], QuadRts[1]);
-            // For a complex candidate, the real part of the residual is held to 0.001 and the
-            // imaginary part to tolerance, each relative to the matching part of the root.
-            if ((Math.Abs(Cpx[0] / QuadRts[0]) < 0.001) &&
+            // For a complex candidate, the real part of the residual is held to 0.001 relative to
+            // the root's modulus, which a purely imaginary root also has, and the imaginary part to
+            // tolerance relative to the root's imaginary part.
+            if ((Math.Abs(Cpx[0] / RtSize) < 0.001) &&
                 (Math.Abs(Cpx[1] / QuadRts[1]) < tolerance))
             {
               QrtOrd++;							//******************  Going to
@@ -1449,7 +1455,7 @@ namespace RootSolver
               NoOfRslts++;
             }
             funcQuartic(QuadRts[0], QuadRts[2]);	//  Determine if solution
-            if ((Math.Abs(Cpx[0] / QuadRts[0]) < 0.001) &&
+            if ((Math.Abs(Cpx[0] / RtSize) < 0.001) &&
                 (Math.Abs(Cpx[1] / QuadRts[2]) < tolerance))
             {
               QrtOrd++;							//******************  Going to
