@@ -252,6 +252,8 @@ namespace RootSolver
                        "Number Input ERROR", MessageBoxButton.OK);
         var txtBox = FindName(nam) as TextBox;
         txtBox.Text = "";
+        // The emptied box is stored again, so its slot reads NaN and not the number before.
+        TextBox_LostKeyboardFocus(sender, e);
       }
     }
     private void TextBox_KeyDown(object sender, KeyEventArgs e)
@@ -1158,6 +1160,17 @@ namespace RootSolver
 
       int numSoln;
       String CmpRslt1, CmpRslt2;
+
+      for (int ii = 0; ii <= 3; ii++)
+      {
+        if (Double.IsNaN(Rt4[ii]))
+        {
+          MessageBox.Show("All values for Quartic Equation needed",
+                         "Missing Value ERROR", MessageBoxButton.OK);
+          Qrt3.Focus();
+          return;
+        }
+      }
 
       // SolQuadrad and SolCubic return right after filling QuadRts and CubRts while qrtSol is set,
       // so their own panels keep their results.
