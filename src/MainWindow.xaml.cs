@@ -877,7 +877,7 @@ namespace RootSolver
       {
         double CubA, CubB;
         double AorB;
-        double Abss, Bbss;
+        double CbrtA, CbrtB;
 
         // CubA and CubB are the cubes of Cardano's two terms S and T. For X³ + X − 2, Q = 1/3 and
         // Rterm = −1, so D ≈ 1.037. The cube roots are then ≈ 1.264 and −0.264, and the real root
@@ -887,21 +887,21 @@ namespace RootSolver
 
         // Math.Pow returns NaN for a negative base with a fractional exponent, so the cube root is
         // taken of the magnitude and the sign is put back.
-        Abss = Math.Pow(Math.Abs(CubA), pow);
-        if (CubA < 0.0) Abss = Abss * -1.0;
-        Bbss = Math.Pow(Math.Abs(CubB), pow);
-        if (CubB < 0.0) Bbss = Bbss * -1.0;
+        CbrtA = Math.Pow(Math.Abs(CubA), pow);
+        if (CubA < 0.0) CbrtA = CbrtA * -1.0;
+        CbrtB = Math.Pow(Math.Abs(CubB), pow);
+        if (CubB < 0.0) CbrtB = CbrtB * -1.0;
 
-        CubRts[0] = Abss + Bbss - Rt3[2] / 3.0; // thisSoln 
+        CubRts[0] = CbrtA + CbrtB - Rt3[2] / 3.0; // thisSoln 
 
         // The pair is −(S + T)/2 − a2/3 ± i·(√3/2)(S − T), where √0.75 is √3/2.
-        AorB = (Abss + Bbss)/-2.0 - Rt3[2] / 3.0;
+        AorB = (CbrtA + CbrtB)/-2.0 - Rt3[2] / 3.0;
         // Values under 1e-9 are set to exact zero, so the roots print as zero and the imaginary
         // part compares equal to 0.0.
         if (Math.Abs(AorB) < 1e-9) AorB = 0.0;
         CubRts[1] = AorB;                      //  Real
 
-        AorB = Math.Abs(Math.Sqrt(0.75) * (Abss - Bbss));
+        AorB = Math.Abs(Math.Sqrt(0.75) * (CbrtA - CbrtB));
         if (Math.Abs(AorB) < 1e-9) AorB = 0.0;
         CubRts[2] = AorB;						      //  Imaginary
         // −1.0 × 0.0 is −0.0, which still compares equal to 0.0, so the all-real test in
@@ -916,7 +916,7 @@ namespace RootSolver
 
         // When S and T agree within tolerance (relative to S), the imaginary part is negligible,
         // so the result is shown as three real roots with two equal.
-        if (Math.Abs((Abss - Bbss) / Abss) < tolerance)
+        if (Math.Abs((CbrtA - CbrtB) / CbrtA) < tolerance)
         {
           ClrCubic();
           CubRts[2] = 0.0;
@@ -982,50 +982,50 @@ namespace RootSolver
       }
       else
       {
-        double Afunc;
-        double Tfunc;
+        double RootVal;
+        double SqrtNegQ;
         double CosSoln;
-        double RackSold3;
-        int RclnDit;
+        double A2Third;
+        int Sgn;
 
-        double CumA, CumB;
+        double Theta3, CosTerm;
 
-        Afunc = 0.0;
-        Tfunc = 0.0;
+        RootVal = 0.0;
+        SqrtNegQ = 0.0;
         CosSoln = 0.0;
 
-        // With D ≤ 0, Q = 0 forces Rterm = 0, which is a triple root at −a2/3. Leaving Tfunc and
+        // With D ≤ 0, Q = 0 forces Rterm = 0, which is a triple root at −a2/3. Leaving SqrtNegQ and
         // CosSoln at zero skips the 0/0. A double root gives CosSoln = ±1, which rounding can push
         // just past Math.Acos's range, so it is held to [−1, 1].
         if (Qterm != 0.0)
         {
-          Tfunc = Math.Sqrt(-1.0 * Qterm);
-          CosSoln = Math.Clamp(Rterm / Math.Pow(Tfunc, 3.0), -1.0, 1.0);
+          SqrtNegQ = Math.Sqrt(-1.0 * Qterm);
+          CosSoln = Math.Clamp(Rterm / Math.Pow(SqrtNegQ, 3.0), -1.0, 1.0);
         }
 
-        RclnDit = 1;
+        Sgn = 1;
         if ((Rt3[2] == 0.0) || ((Rt3[2] < 0.0) && (Rterm != 0.0)))
-          RclnDit = -1;
+          Sgn = -1;
 
-        RackSold3 = Rt3[2] / 3.0 * RclnDit;
+        A2Third = Rt3[2] / 3.0 * Sgn;
 
         // The roots are −2√(−Q)·cos(θ/3 + 2πk/3) − a2/3 for k = 0, 1, 2, where cos θ =
         // Rterm/(√(−Q))³.
-        CumA = Math.Acos(CosSoln) / 3.0;
+        Theta3 = Math.Acos(CosSoln) / 3.0;
 
         for (int ii = 0; ii <= 2; ii++)
 	      {
           double kk = (double)ii;   // must map int to double for PI
 
-          CumB = Math.Cos((kk * 2.0 * Math.PI / 3.0) + CumA) * 2.0 * Tfunc * RclnDit;
-          Afunc = (CumB + RackSold3) * -RclnDit;
+          CosTerm = Math.Cos((kk * 2.0 * Math.PI / 3.0) + Theta3) * 2.0 * SqrtNegQ * Sgn;
+          RootVal = (CosTerm + A2Third) * -Sgn;
 
           // A root within tolerance of a one-decimal value is snapped to it, so 1.99998 becomes
           // 2.0.
-          if (Math.Abs(Afunc - Math.Round(Afunc, 1)) <= tolerance)
-            CubRts[ii] = Math.Round(Afunc, 1);
+          if (Math.Abs(RootVal - Math.Round(RootVal, 1)) <= tolerance)
+            CubRts[ii] = Math.Round(RootVal, 1);
           else
-            CubRts[ii] = (CumB + RackSold3) * -RclnDit;
+            CubRts[ii] = (CosTerm + A2Third) * -Sgn;
 	      }
         // A zero imaginary part tells SolQuartic that all three roots are real.
         CubRts[3] = 0.0;   //  Imaginary Component
