@@ -1398,31 +1398,31 @@ namespace RootSolver
     private int QrtRoots(double basis, int QrtOrd)
     {
       int NoOfRslts = 0;
-      double[] Smut = { Double.NaN, Double.NaN };
-      double[] Tmut = { Double.NaN, Double.NaN };
+      double[] Sterm = { Double.NaN, Double.NaN };
+      double[] Tterm = { Double.NaN, Double.NaN };
 
       // Each resolvent root y splits the quartic into two quadratics X² + sX + t, with s = a/2 ±
       // √(a²/4 + y − b) and t = y/2 ± √(y²/4 − d). All four sign pairings are tried, and only
       // roots that satisfy the quartic are kept. An a²/4 + y − b that rounds just below 0 is taken
       // as 0.
-      Smut[0] = Rt4[3] / 2.0 + Math.Sqrt(Math.Max(0.0, Rt4[3] * Rt4[3] / 4.0 + basis -
+      Sterm[0] = Rt4[3] / 2.0 + Math.Sqrt(Math.Max(0.0, Rt4[3] * Rt4[3] / 4.0 + basis -
                                            Rt4[2]));
-      Smut[1] = Rt4[3] / 2.0 - Math.Sqrt(Math.Max(0.0, Rt4[3] * Rt4[3] / 4.0 + basis -
+      Sterm[1] = Rt4[3] / 2.0 - Math.Sqrt(Math.Max(0.0, Rt4[3] * Rt4[3] / 4.0 + basis -
                                            Rt4[2]));
-      Tmut[0] = basis / 2.0 + Math.Sqrt(Math.Abs(basis * basis / 4.0 - Rt4[0]));
-      Tmut[1] = basis / 2.0 - Math.Sqrt(Math.Abs(basis * basis / 4.0 - Rt4[0]));
+      Tterm[0] = basis / 2.0 + Math.Sqrt(Math.Abs(basis * basis / 4.0 - Rt4[0]));
+      Tterm[1] = basis / 2.0 - Math.Sqrt(Math.Abs(basis * basis / 4.0 - Rt4[0]));
 
-      for (int SmutSgn = 0; SmutSgn <= 1; SmutSgn++)
+      for (int SSgn = 0; SSgn <= 1; SSgn++)
       {
         // Rt2 is borrowed for the coefficients of each factor quadratic. SolQuartic saved the
         // user's values and restores them afterwards.
         Rt2[2] = 1.0;								//  X Coefficient                
-        Rt2[1] = Smut[SmutSgn];								//  Linear Coefficient
-        for (int TmutSgn = 0; TmutSgn <= 1; TmutSgn++)
+        Rt2[1] = Sterm[SSgn];								//  Linear Coefficient
+        for (int TSgn = 0; TSgn <= 1; TSgn++)
         {
           // Equal t, within tolerance, give the same factor quadratic, so it is solved once.
-          if (TmutSgn == 1 && Math.Abs((Tmut[1] - Tmut[0]) / Tmut[0]) < tolerance) break;
-          Rt2[0] = Tmut[TmutSgn];					//  Constant
+          if (TSgn == 1 && Math.Abs((Tterm[1] - Tterm[0]) / Tterm[0]) < tolerance) break;
+          Rt2[0] = Tterm[TSgn];					//  Constant
           SolQuadrad();						        //  Get Quadratic Roots 
 
           if (QuadRts[2] == 0.0)					//  0.0 Imaginary Part     
