@@ -1040,8 +1040,8 @@ namespace RootSolver
 	      {
           string no = (ii + 1).ToString();
           var Fname = $"CubSol{no}X";
-          var txtCnCs = FindName(Fname) as TextBox;
-          txtCnCs.Text = CEMod.ShowVal(CubRts[ii], 6);
+          var txtSol = FindName(Fname) as TextBox;
+          txtSol.Text = CEMod.ShowVal(CubRts[ii], 6);
           // Without the upgrade, only X₁ is filled.
           if (NoUpgrd) break;
 	      }
@@ -1496,8 +1496,8 @@ namespace RootSolver
 
       string no = Order.ToString();
       var Fname = $"QrtSol{no}X";
-      var txtCnCs = FindName(Fname) as TextBox;
-      txtCnCs.Text = CEMod.ShowVal(realX, 6);
+      var txtSol = FindName(Fname) as TextBox;
+      txtSol.Text = CEMod.ShowVal(realX, 6);
 
       if (complex)
       {
@@ -1506,9 +1506,9 @@ namespace RootSolver
         labAdd.Visibility = Visibility.Visible;
 
         Fname = $"QrtSol{no}Xi";
-        txtCnCs = FindName(Fname) as TextBox;
-        txtCnCs.Visibility = Visibility.Visible;
-        txtCnCs.Text = CEMod.ShowVal(imagX, 6);
+        txtSol = FindName(Fname) as TextBox;
+        txtSol.Visibility = Visibility.Visible;
+        txtSol.Text = CEMod.ShowVal(imagX, 6);
 
         Fname = $"QrtSol{no}i";
         var labI = FindName(Fname) as Label;
@@ -1521,8 +1521,8 @@ namespace RootSolver
         labAdd.Visibility = Visibility.Hidden;
 
         Fname = $"QrtSol{no}Xi";
-        txtCnCs = FindName(Fname) as TextBox;
-        txtCnCs.Visibility = Visibility.Hidden;
+        txtSol = FindName(Fname) as TextBox;
+        txtSol.Visibility = Visibility.Hidden;
 
         Fname = $"QrtSol{no}i";
         var labI = FindName(Fname) as Label;
@@ -1547,14 +1547,14 @@ namespace RootSolver
     /// </summary>
     private void CpxExp()
     {
-      double DumR = Rt7[0], DumI = Rt7[1];
+      double ProdR = Rt7[0], ProdI = Rt7[1];
       int Pwr = Convert.ToInt16(Rt7[2]);
 
       for (int ii = 1; ii < Pwr; ii++)
       {
-        CpxMult(Rt7[0], Rt7[1], DumR, DumI);
-        DumR = Cpx[0];
-        DumI = Cpx[1];
+        CpxMult(Rt7[0], Rt7[1], ProdR, ProdI);
+        ProdR = Cpx[0];
+        ProdI = Cpx[1];
       }
       CmpExp[0] = Cpx[0];
       CmpExp[1] = Cpx[1];
@@ -1579,11 +1579,11 @@ namespace RootSolver
           (!Double.IsNaN(Rt6[2])) && (!Double.IsNaN(Rt6[3])))
       {
         // (a + bi)/(c + di) = ((ac + bd) + (bc − ad)i)/(c² + d²), so (1 + 2i)/(3 + 4i) = 0.44 +
-        // 0.08i. A 0 + 0i divisor makes Dumx zero, and double division then yields NaN or
+        // 0.08i. A 0 + 0i divisor makes Denom zero, and double division then yields NaN or
         // infinity.
-        double Dumx = Rt6[2] * Rt6[2] + Rt6[3] * Rt6[3];
-        DtcY.Text = CEMod.ShowVal((Rt6[0] * Rt6[2] + Rt6[1] * Rt6[3]) / Dumx, 6);
-        DtcYi.Text = CEMod.ShowVal((Rt6[2] * Rt6[1] - Rt6[0] * Rt6[3]) / Dumx, 6);
+        double Denom = Rt6[2] * Rt6[2] + Rt6[3] * Rt6[3];
+        DtcY.Text = CEMod.ShowVal((Rt6[0] * Rt6[2] + Rt6[1] * Rt6[3]) / Denom, 6);
+        DtcYi.Text = CEMod.ShowVal((Rt6[2] * Rt6[1] - Rt6[0] * Rt6[3]) / Denom, 6);
       }
 
       if ((!Double.IsNaN(Rt7[0]))&&(!Double.IsNaN(Rt7[1])) && (!Double.IsNaN(Rt7[2])))
