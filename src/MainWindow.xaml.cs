@@ -55,7 +55,6 @@ namespace RootSolver
     double[] CubRts = { Double.NaN, Double.NaN, Double.NaN, Double.NaN };
     double[] QrtRts = { Double.NaN, Double.NaN, Double.NaN, Double.NaN,
                         Double.NaN, Double.NaN, Double.NaN, Double.NaN };
-    double[] CmpExp = { Double.NaN, Double.NaN };
 
     bool NoUpgrd = true;
     bool extrap = false;
@@ -678,9 +677,7 @@ namespace RootSolver
       // The evaluation point is optional, and both of its parts must have been entered as numbers.
       if (Double.IsNaN(Rt2[3]) || Double.IsNaN(Rt2[4])) return;
 
-      part1 = Convert.ToDouble(Kqr3.Text);
-      part2 = Convert.ToDouble(Kqr4.Text);
-      funcQuadratic(part1, part2);
+      funcQuadratic(Convert.ToDouble(Kqr3.Text), Convert.ToDouble(Kqr4.Text));
       KqrFctY.Text = CEMod.ShowVal(Cpx[0], 6);
       KqrFctYi.Text = CEMod.ShowVal(Cpx[1], 6);
     }
@@ -1015,9 +1012,7 @@ namespace RootSolver
 
         for (int ii = 0; ii <= 2; ii++)
 	      {
-          double kk = (double)ii;   // must map int to double for PI
-
-          CosTerm = Math.Cos((kk * 2.0 * Math.PI / 3.0) + Theta3) * 2.0 * SqrtNegQ * Sgn;
+          CosTerm = Math.Cos((ii * 2.0 * Math.PI / 3.0) + Theta3) * 2.0 * SqrtNegQ * Sgn;
           RootVal = (CosTerm + A2Third) * -Sgn;
 
           // A root within tolerance of a one-decimal value is snapped to it, so 1.99998 becomes
@@ -1025,7 +1020,7 @@ namespace RootSolver
           if (Math.Abs(RootVal - Math.Round(RootVal, 1)) <= tolerance)
             CubRts[ii] = Math.Round(RootVal, 1);
           else
-            CubRts[ii] = (CosTerm + A2Third) * -Sgn;
+            CubRts[ii] = RootVal;
 	      }
         // A zero imaginary part tells SolQuartic that all three roots are real.
         CubRts[3] = 0.0;   //  Imaginary Component
@@ -1069,9 +1064,7 @@ namespace RootSolver
 
       if (Double.IsNaN(Rt3[3]) || Double.IsNaN(Rt3[4])) return;
 
-      Rterm = Convert.ToDouble(Cub3.Text);
-      Qterm = Convert.ToDouble(Cub4.Text);
-      funcCubic(Rterm, Qterm);
+      funcCubic(Convert.ToDouble(Cub3.Text), Convert.ToDouble(Cub4.Text));
       CubFctY.Text = CEMod.ShowVal(Cpx[0], 6);
       CubFctYi.Text = CEMod.ShowVal(Cpx[1], 6);
     }
@@ -1154,8 +1147,6 @@ namespace RootSolver
       // user's cubic and quadratic coefficients. These copies put them back.
       double[] QuadSave = { Rt2[0], Rt2[1], Rt2[2] };
       double[] CubSave = { Rt3[0], Rt3[1], Rt3[2] };
-      double FctrlHld = 0.0;
-      double FctrhHld = 0.0;
       Run Run_Weight;
 
       int numSoln;
@@ -1349,9 +1340,7 @@ namespace RootSolver
 
       if (Double.IsNaN(Rt4[4]) || Double.IsNaN(Rt4[5])) return;
 
-      FctrlHld = Convert.ToDouble(Qrt4.Text);
-      FctrhHld = Convert.ToDouble(Qrt5.Text);
-      funcQuartic(FctrlHld, FctrhHld);
+      funcQuartic(Convert.ToDouble(Qrt4.Text), Convert.ToDouble(Qrt5.Text));
       QrtFctY.Text = CEMod.ShowVal(Cpx[0], 3);
       QrtFctYi.Text = CEMod.ShowVal(Cpx[1], 3);
     }
@@ -1556,8 +1545,6 @@ namespace RootSolver
         ProdR = Cpx[0];
         ProdI = Cpx[1];
       }
-      CmpExp[0] = Cpx[0];
-      CmpExp[1] = Cpx[1];
     }
 
     private void btn_CmpMath_Click(object sender, RoutedEventArgs e)
